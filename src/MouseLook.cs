@@ -60,10 +60,14 @@ public class MouseLook : MonoBehaviour
 		GameObject gameControllerOb = gameController.playerData;
 		if (gameControllerOb){
 			playerSetSensitivityFactor = gameControllerOb.GetComponent<PlayerData>().playerData.mouseSensitivity;
-
+			deadzoneFactor = gameControllerOb.GetComponent<PlayerData>().playerData.deadzoneFactor;
+			joystickPlayerSensitivityFactor = gameControllerOb.GetComponent<PlayerData>().playerData.joystickSensitivity;
+			rightJoystickPlayerSensitivityFactor = gameControllerOb.GetComponent<PlayerData>().playerData.rightJoystickSensitivity;
 		}
 		else{
 			playerSetSensitivityFactor = 1.0f;
+			joystickPlayerSensitivityFactor = 1.0f;
+			rightJoystickPlayerSensitivityFactor = 1.0f;
 		}
 	}
 
