@@ -48,8 +48,10 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            EndFrame();
-            EndFrame();
+            held.Clear();
+            down.Clear();
+            up.Clear();
+            buttons.Clear();
             axes.Clear();
             joysticks = new string[0];
             mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0);
