@@ -135,7 +135,7 @@ namespace UnityEngine
             }
             r.wait = r.steps.Current;
             r.frame = frame;
-            r.until = Time.time + (r.wait as WaitForSeconds)?.seconds ?? 0;
+            r.until = Time.time + ((r.wait as WaitForSeconds)?.seconds ?? 0);
         }
 
         static void Resume(Func<Routine, bool> ready)
