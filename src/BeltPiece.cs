@@ -7,7 +7,7 @@ public class BeltPiece : MonoBehaviour {
     public float collisionSpeed = 10f;
     private Vector3 destination = new Vector3(23, 0, 0);
 
-    void OnCollision(Collision collision ) {
+    void OnCollisionEnter(Collision collision ) {
         Debug.Log(collision.gameObject);
         collision.gameObject.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
     }

@@ -224,12 +224,13 @@ public class MouseLook : MonoBehaviour
         Quaternion fromAngle = transform.rotation;
         Quaternion toAngle = Quaternion.Euler(transform.eulerAngles + angle);
         // Time.deltaTime * 2 makes the turn last about half a second; the loop stops before t
-        // reaches 1, so the final frame lands just short of the target rotation.
+        // reaches 1, so the target rotation is set once it ends.
         for (float t = 0f; t < 1f; t += Time.deltaTime * 2)
         {
             transform.rotation = Quaternion.Slerp(fromAngle, toAngle, t);
             yield return null;
         }
+        transform.rotation = toAngle;
         quickturning = false;
     }
 }

@@ -35,12 +35,16 @@ public class BeltTests : SceneTest
     public void TheSurfaceScrollsAndCarriesWhatTouchesIt()
     {
         Load("main");
+        BeltController belt = Find<BeltController>("Belt");
         Host.Run("wait 1");
         // 51 frames of 0.02 s at speed 30.
         Assert.Equal(51 * 30 * 0.024f * 0.02f, Find<Renderer>("BeltTop").material.mainTextureOffset.y, 3);
         GameObject pastry = GameObject.Find("Croissant1");
         GameObject.Find("BeltSurface").SendMessage("OnCollisionStay", new Collision(pastry));
         Assert.Equal("(0.00, 0.00, 0.60)", pastry.GetComponent<Rigidbody>().velocity.ToString());
+        // A belt section that the pastry runs into stops it.
+        belt.sectionList[0].SendMessage("OnCollisionEnter", new Collision(pastry));
+        Assert.Equal("(0.00, 0.00, 0.00)", pastry.GetComponent<Rigidbody>().velocity.ToString());
     }
 
     [Fact]

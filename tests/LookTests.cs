@@ -57,8 +57,8 @@ public class LookTests : SceneTest
         Host.Run("wait 0.2");
         Host.Run("key E");
         Host.Run("wait 1");
-        // The turn stops just short of 120 degrees, and the second key went unheard.
-        Assert.InRange(view.eulerAngles.y, 110f, 120f);
+        // The turn ends at 120 degrees, and the second key went unheard.
+        Assert.Equal(120f, view.eulerAngles.y, 2);
     }
 
     [Fact]
