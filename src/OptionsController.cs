@@ -44,13 +44,13 @@ public class OptionsController : MonoBehaviour
     private Canvas backCanvas;
     private PauseController pauseController;
 
-	List<string> reolutionDescriptions = new List<string> 
+	List<string> resolutionDescriptions = new List<string> 
 	{ 
 			"1024x640", "1136x640", "1152x720", "1280x720", "1366x768", "1280x800", "1440x900", "1600x900", "1600x1024", "1680x1050", "1920x1080"
 		};
 
 	/// <summary>
-	/// Must stay in the same order and length as reolutionDescriptions, since a dropdown index is
+	/// Must stay in the same order and length as resolutionDescriptions, since a dropdown index is
 	/// used directly as an index here.
 	/// </summary>
 	List<int[]> resolutions = new List<int[]> 
@@ -95,17 +95,17 @@ public class OptionsController : MonoBehaviour
             pauseController = pause.GetComponent<PauseController>();
         }
 		ResolutionDropdown.options = new List<Dropdown.OptionData>() { 
-			new Dropdown.OptionData(reolutionDescriptions[0]), 
-			new Dropdown.OptionData(reolutionDescriptions[1]), 
-			new Dropdown.OptionData(reolutionDescriptions[2]), 
-			new Dropdown.OptionData(reolutionDescriptions[3]), 
-			new Dropdown.OptionData(reolutionDescriptions[4]), 
-			new Dropdown.OptionData(reolutionDescriptions[5]),
-			new Dropdown.OptionData(reolutionDescriptions[6]), 
-			new Dropdown.OptionData(reolutionDescriptions[7]), 
-			new Dropdown.OptionData(reolutionDescriptions[8]), 
-			new Dropdown.OptionData(reolutionDescriptions[9]),
-			new Dropdown.OptionData(reolutionDescriptions[10])};
+			new Dropdown.OptionData(resolutionDescriptions[0]), 
+			new Dropdown.OptionData(resolutionDescriptions[1]), 
+			new Dropdown.OptionData(resolutionDescriptions[2]), 
+			new Dropdown.OptionData(resolutionDescriptions[3]), 
+			new Dropdown.OptionData(resolutionDescriptions[4]), 
+			new Dropdown.OptionData(resolutionDescriptions[5]),
+			new Dropdown.OptionData(resolutionDescriptions[6]), 
+			new Dropdown.OptionData(resolutionDescriptions[7]), 
+			new Dropdown.OptionData(resolutionDescriptions[8]), 
+			new Dropdown.OptionData(resolutionDescriptions[9]),
+			new Dropdown.OptionData(resolutionDescriptions[10])};
 
 		playerData = GameObject.FindGameObjectWithTag("PlayerData").GetComponent<PlayerData>();
 		LeftJoystickSensitivitySlider.value = playerData.playerData.joystickSensitivity;
