@@ -43,7 +43,6 @@ public class MouseLook : MonoBehaviour
 		// the click point; integer division rounds odd sizes down.
 		cursorHotspot = new Vector2(crosshairs.width/2, crosshairs.height/2);
 		Cursor.SetCursor(crosshairs, cursorHotspot, CursorMode.Auto);
-        GameObject settingsHolder = GameObject.FindGameObjectWithTag("Settings");
         gameController = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameController>();
 		// A gamepad counts as present only when the first reported name is non-empty; the platform
 		// can list an empty name after a pad is unplugged.
@@ -57,12 +56,12 @@ public class MouseLook : MonoBehaviour
 			Cursor.visible = true;
 			joystickCrosshairs.SetActive(false);
 		}
-		GameObject gameControllerOb = gameController.playerData;
-		if (gameControllerOb){
-			playerSetSensitivityFactor = gameControllerOb.GetComponent<PlayerData>().playerData.mouseSensitivity;
-			deadzoneFactor = gameControllerOb.GetComponent<PlayerData>().playerData.deadzoneFactor;
-			joystickPlayerSensitivityFactor = gameControllerOb.GetComponent<PlayerData>().playerData.joystickSensitivity;
-			rightJoystickPlayerSensitivityFactor = gameControllerOb.GetComponent<PlayerData>().playerData.rightJoystickSensitivity;
+		GameObject playerDataObject = gameController.playerData;
+		if (playerDataObject){
+			playerSetSensitivityFactor = playerDataObject.GetComponent<PlayerData>().playerData.mouseSensitivity;
+			deadzoneFactor = playerDataObject.GetComponent<PlayerData>().playerData.deadzoneFactor;
+			joystickPlayerSensitivityFactor = playerDataObject.GetComponent<PlayerData>().playerData.joystickSensitivity;
+			rightJoystickPlayerSensitivityFactor = playerDataObject.GetComponent<PlayerData>().playerData.rightJoystickSensitivity;
 		}
 		else{
 			playerSetSensitivityFactor = 1.0f;
