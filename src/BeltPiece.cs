@@ -22,9 +22,9 @@ public class BeltPiece : MonoBehaviour {
             Rigidbody rigidbody = this.gameObject.GetComponent<Rigidbody>();
             // Each step advances speed * Time.deltaTime. For example, speed 2 with a delta of 0.02
             // moves 0.04 units.
-            Vector3 delta = this.transform.position + this.transform.TransformDirection(new Vector3(Time.deltaTime * speed, 0f, 0f));
+            Vector3 nextPosition = this.transform.position + this.transform.TransformDirection(new Vector3(Time.deltaTime * speed, 0f, 0f));
             
-            rigidbody.MovePosition(delta);
+            rigidbody.MovePosition(nextPosition);
 
             yield return new WaitForFixedUpdate();
         }
