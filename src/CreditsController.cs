@@ -78,12 +78,12 @@ public class CreditsController : MonoBehaviour {
         levelDescription.enabled = true;
         levelDescription.text = "";
 
-        foreach (char i in description)
+        foreach (char character in description)
         {
 
             // The character is appended before the skip check. Skipping then jumps to the full
             // text below.
-            levelDescription.text += i;
+            levelDescription.text += character;
             if (skipWriting)
             {
                 break;
